@@ -1,0 +1,192 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// All state is static and shared across the process. Changes to it go through an aft scope built
+/// on syncRoot.
+/// </summary>
+public sealed class EngineHost
+{
+  /// <summary>
+  /// Only stores the settings. It does not set initialized, so calls before MarkInitialized replace
+  /// the settings, and the last call wins.
+  /// </summary>
+  public static void Initialize(EngineHost.ConnectionSettings connectionSettings)
+  {
+    aft scope = (aft) null;
+    try
+    {
+      scope = new aft(EngineHost.syncRoot);
+      if (EngineHost.initialized)
+        throw new a5m("SelsaRen Log engine is already initialized for this process.");
+      EngineHost.settings = connectionSettings;
+    }
+    finally
+    {
+      if (scope != null)
+        scope.Dispose();
+    }
+  }
+
+  /// <summary>
+  /// Allowed at any time, including after initialization.
+  /// </summary>
+  public static void SetErrorMessage(string message)
+  {
+    aft scope = (aft) null;
+    try
+    {
+      scope = new aft(EngineHost.syncRoot);
+      EngineHost.errorMessage = message;
+    }
+    finally
+    {
+      if (scope != null)
+        scope.Dispose();
+    }
+  }
+
+  public static bool IsInitialized
+  {
+    [return: MarshalAs(UnmanagedType.U1)] get
+    {
+      return EngineHost.initialized;
+    }
+  }
+
+  /// <summary>
+  /// Handlers can be added only before initialization, which throws a5m afterwards. Handlers can be
+  /// removed at any time.
+  /// </summary>
+  public static event EngineHost.MessageHandler Message
+  {
+    add
+    {
+      aft scope = (aft) null;
+      try
+      {
+        scope = new aft(EngineHost.syncRoot);
+        if (EngineHost.initialized)
+          throw new a5m("SelsaRen Log engine is already initialized for this process.");
+        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Combine((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
+      }
+      finally
+      {
+        if (scope != null)
+          scope.Dispose();
+      }
+    }
+    remove
+    {
+      aft scope = (aft) null;
+      try
+      {
+        scope = new aft(EngineHost.syncRoot);
+        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Remove((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
+      }
+      finally
+      {
+        if (scope != null)
+          scope.Dispose();
+      }
+    }
+  }
+
+  /// <summary>
+  /// Handlers run inside the same syncRoot scope that add, remove and Initialize use.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName]
+  public static void OnMessage(ViewMode mode, string message)
+  {
+    aft scope = (aft) null;
+    try
+    {
+      scope = new aft(EngineHost.syncRoot);
+      if (EngineHost.messageHandler != null)
+        EngineHost.messageHandler(mode, message);
+    }
+    finally
+    {
+      if (scope != null)
+        scope.Dispose();
+    }
+  }
+
+  /// <summary>
+  /// Reads the flag outside the scope. MarkInitialized checks it again inside the scope.
+  /// </summary>
+  internal static void EnsureNotInitialized()
+  {
+    if (EngineHost.initialized)
+      throw new a5m("SelsaRen Log engine is already initialized for this process.");
+  }
+
+  /// <summary>
+  /// This is the only place that sets initialized, and nothing resets it. Only one call per process
+  /// succeeds, and every later call throws a5m.
+  /// </summary>
+  internal static void MarkInitialized()
+  {
+    aft scope = (aft) null;
+    try
+    {
+      scope = new aft(EngineHost.syncRoot);
+      if (EngineHost.initialized)
+        throw new a5m("SelsaRen Log engine is already initialized for this process.");
+      EngineHost.initialized = true;
+    }
+    finally
+    {
+      if (scope != null)
+        scope.Dispose();
+    }
+  }
+
+  /// <summary>
+  /// Returns early before allocating a string when there is no handler. The cast to ViewMode
+  /// requires bga values to match ViewMode values.
+  /// </summary>
+  internal static unsafe void OnMessageRaw(bga mode, char* message)
+  {
+    if (EngineHost.messageHandler == null)
+      return;
+    EngineHost.OnMessage((ViewMode) mode, new string(message));
+  }
+
+  internal static EngineHost.ConnectionSettings GetSettings()
+  {
+    return EngineHost.settings;
+  }
+
+  internal static string GetErrorMessage()
+  {
+    return EngineHost.errorMessage;
+  }
+
+  internal static bool HasMessageHandler
+  {
+    [return: MarshalAs(UnmanagedType.U1)] get
+    {
+      return EngineHost.messageHandler != null;
+    }
+  }
+
+  private static object syncRoot = new object();
+  private static bool initialized = false;
+  private static EngineHost.ConnectionSettings settings = (EngineHost.ConnectionSettings) null;
+  private static string errorMessage = (string) null;
+  private static EngineHost.MessageHandler messageHandler = (EngineHost.MessageHandler) null;
+
+  public delegate void MessageHandler(ViewMode mode, string message);
+
+  /// <summary>
+  /// Stored by reference, so later changes to the instance are visible through GetSettings.
+  /// </summary>
+  public sealed class ConnectionSettings
+  {
+    public bool UseWindowsAuth;
+    public string Server;
+    public string Database;
+    public uint Timeout;
+    public ushort Port;
+  }
+}

@@ -1,0 +1,10 @@
+internal struct NativeRange
+{
+  /// <summary>
+  /// The body is empty, so a call leaves target as it was.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void Copy(NativeRange* target, NativeRange* source)
+  {
+  }
+}

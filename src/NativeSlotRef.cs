@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal struct NativeSlotRef
+{
+  /// <summary>
+  /// Destroys the 8-byte native value in place through Module1.a.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName]
+  public static unsafe void Destroy(NativeSlotRef* instance)
+  {
+    Module1.a(instance);
+  }
+}

@@ -1,0 +1,88 @@
+using System.Runtime.InteropServices;
+
+public sealed partial class ScopedResource : System.IDisposable
+{
+  private void ReleaseUnmanaged()
+  {
+  }
+
+  private void Release()
+  {
+  }
+
+  [System.Runtime.CompilerServices.SpecialName]
+  [return: MarshalAs(UnmanagedType.U1)]
+  public static bool IsDifferent(ScopedResource left, ScopedResource right)
+  {
+    // IsDifferent returns the negation of b(left, right), so any change to b's matching rule also
+    // changes this result.
+    return !ScopedResource.b(left, right);
+  }
+
+  public bool IsNull
+  {
+    [return: MarshalAs(UnmanagedType.U1)] get
+    {
+      return this.isNull;
+    }
+  }
+
+  public @if Kind
+  {
+    get
+    {
+      return this.kind;
+    }
+  }
+
+  public object GetTag()
+  {
+    return this.tag;
+  }
+
+  internal unsafe arl* GetNativeHandle()
+  {
+    return this.handle.d();
+  }
+
+  internal xa Data
+  {
+    get
+    {
+      return this.data;
+    }
+  }
+
+  /// <summary>
+  /// Only the disposing path releases the handle. When disposing is false, nothing here runs.
+  /// </summary>
+  protected void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+    {
+      this.handle.Dispose();
+    }
+  }
+
+  public void Dispose()
+  {
+    this.DisposeCore(true);
+    // SuppressFinalize comes after the disposing call, so the runtime skips finalization for an
+    // object that is already released.
+    System.GC.SuppressFinalize((object) this);
+  }
+
+  /// <summary>
+  /// ThreadStatic gives each thread its own threadOwner value, which starts as null on every
+  /// thread.
+  /// </summary>
+  [System.ThreadStatic]
+  private static NativeHandleOwner threadOwner;
+  private readonly bk0 handle;
+  private @if kind;
+  private xa data;
+  private object tag;
+  private bool isNull;
+  private static string nullText = "NULL";
+  private static string invalidText = "NULL/*INVALID VALUE*/";
+}
