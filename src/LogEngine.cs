@@ -68,6 +68,26 @@ public sealed partial class LogEngine : System.IDisposable
   }
 
   /// <summary>
+  /// Starts the engine once per process. From then on EngineHost.Initialize and Message += throw a5m.
+  /// </summary>
+  private static void e()
+  {
+    aft scope = (aft) null;
+    try
+    {
+      scope = new aft(LogEngine.syncRoot);
+      EngineHost.EnsureNotInitialized();
+      LogEngine.InitializeEngine();
+      EngineHost.MarkInitialized();
+    }
+    finally
+    {
+      if (scope != null)
+        scope.Dispose();
+    }
+  }
+
+  /// <summary>
   /// syncRoot and defaultLogger are created before e() runs, so e can use them. If this constructor
   /// throws, the type cannot be used again in this app domain.
   /// </summary>
@@ -153,6 +173,26 @@ public sealed partial class LogEngine : System.IDisposable
 
     internal Logger()
     {
+    }
+
+    private void e(string format, object[] args)
+    {
+      EngineHost.OnMessage(ViewMode.Third, string.Format(format, args));
+    }
+
+    private void b(string format, object[] args)
+    {
+      EngineHost.OnMessage(ViewMode.Fourth, string.Format(format, args));
+    }
+
+    private void f(string format, object[] args)
+    {
+      EngineHost.OnMessage(ViewMode.Fifth, string.Format(format, args));
+    }
+
+    private void a(string format, object[] args)
+    {
+      EngineHost.OnMessage(ViewMode.Sixth, string.Format(format, args));
     }
 
     /// <summary>

@@ -60,6 +60,84 @@ public sealed partial class LogInstaller : System.IDisposable
     this.d();
   }
 
+  internal LogInstaller(a95 context)
+  {
+    this.context = context;
+    this.cursor = new NativeCursor();
+    this.componentNames = new string[] { "SelsaRen.Log" };
+  }
+
+  /// <summary>
+  /// Copies the components to this machine. d() removes them.
+  /// </summary>
+  private void e()
+  {
+    foreach (string name in this.componentNames)
+      Module1.CopyComponent(name);
+  }
+
+  private void d()
+  {
+    foreach (string name in this.componentNames)
+      Module1.RemoveComponent(name);
+  }
+
+  /// <summary>
+  /// Registers the components on this machine. b() unregisters them.
+  /// </summary>
+  private void c()
+  {
+    foreach (string name in this.componentNames)
+      Module1.RegisterComponent(name);
+  }
+
+  private void b()
+  {
+    foreach (string name in this.componentNames)
+      Module1.UnregisterComponent(name);
+  }
+
+  /// <summary>
+  /// Installs the components on the server under the given logon. A null login stands for the
+  /// default server logon. a(server, login, password) uninstalls them.
+  /// </summary>
+  private void c(string server, string login, string password)
+  {
+    foreach (string name in this.componentNames)
+      Module1.InstallComponent(name, server, login, password);
+  }
+
+  private void a(string server, string login, string password)
+  {
+    foreach (string name in this.componentNames)
+      Module1.UninstallComponent(name, server, login, password);
+  }
+
+  /// <summary>
+  /// i() installs and f() uninstalls on the server of the host's settings under the default server
+  /// logon.
+  /// </summary>
+  private void i()
+  {
+    this.c(LogInstaller.GetDefaultServer(), (string) null, (string) null);
+  }
+
+  private void f()
+  {
+    this.a(LogInstaller.GetDefaultServer(), (string) null, (string) null);
+  }
+
+  /// <summary>
+  /// Throws a5m with the host's error message when the host gave no server.
+  /// </summary>
+  private static string GetDefaultServer()
+  {
+    EngineHost.ConnectionSettings settings = EngineHost.GetSettings();
+    if (settings == null || string.IsNullOrEmpty(settings.Server))
+      throw new a5m(EngineHost.GetErrorMessage());
+    return settings.Server;
+  }
+
   public void Reset()
   {
   }

@@ -3,6 +3,17 @@ using System.Runtime.InteropServices;
 
 public sealed partial class LogReader : System.IDisposable
 {
+  internal LogReader(a95 context)
+  {
+    this.context = context;
+    this.cache = new System.Collections.Generic.Dictionary<baj, System.WeakReference>();
+  }
+
+  private void c()
+  {
+    this.cache.Clear();
+  }
+
   /// <summary>
   /// Release, Dispose and the non-disposing path all end in c().
   /// </summary>

@@ -4,6 +4,11 @@ public sealed class NativeBufferOwner : System.IDisposable
 {
   private readonly NativeBuffer buffer;
 
+  public NativeBufferOwner()
+  {
+    this.buffer = new NativeBuffer();
+  }
+
   private void ReleaseUnmanaged()
   {
   }

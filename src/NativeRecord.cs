@@ -37,6 +37,15 @@ public sealed partial class NativeRecord : bdh
     }
   }
 
+  /// <summary>
+  /// The engine keeps the columns under a handle that it writes in the record's first word.
+  /// </summary>
+  private unsafe NativeRecord(a95 context, yt[] columns)
+  {
+    this.context = context;
+    this.record = Module1.CreateRecord(columns);
+  }
+
   internal static NativeRecord Create(a95 context, yt[] columns)
   {
     return new NativeRecord(context, columns);

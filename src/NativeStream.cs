@@ -4,8 +4,54 @@ using System.Runtime.InteropServices;
 
 public partial class NativeStream : Stream
 {
-	private partial class PointerAccessor : IDisposable
+	/// <summary>
+	/// Reads the native data behind the stream: r gives its length, q copies from a position and
+	/// s tells whether it has data.
+	/// </summary>
+	private abstract class Accessor
 	{
+		public abstract long r();
+
+		public abstract int q(byte[] buffer, int offset, long position, int count);
+
+		public abstract bool s();
+	}
+
+	/// <summary>
+	/// The data follow the native object's 32-bit count.
+	/// </summary>
+	private partial class PointerAccessor : Accessor, IDisposable
+	{
+		private NativeResource erx;
+
+		public unsafe PointerAccessor(aia* source)
+		{
+			this.erx = new NativeResource((aji*)source);
+		}
+
+		public override long r()
+		{
+			return this.GetLength();
+		}
+
+		public override bool s()
+		{
+			return this.HasData();
+		}
+
+		/// <summary>
+		/// Copies at most what is left after position.
+		/// </summary>
+		public override unsafe int q(byte[] buffer, int offset, long position, int count)
+		{
+			int num = (int)Math.Max(0L, Math.Min((long)count, this.GetLength() - position));
+			if (num > 0)
+			{
+				Marshal.Copy((IntPtr)((byte*)this.erx.GetNativePointer() + 4 + position), buffer, offset, num);
+			}
+			return num;
+		}
+
 		public virtual unsafe long GetLength()
 		{
 			// The 32-bit count is widened as unsigned, so 0xFFFFFFFF gives 4294967295 rather than
@@ -35,8 +81,41 @@ public partial class NativeStream : Stream
 		}
 	}
 
-	private partial class ObjectAccessor : IDisposable
+	/// <summary>
+	/// The data are pointed to by the native object's first field.
+	/// </summary>
+	private partial class ObjectAccessor : Accessor, IDisposable
 	{
+		private NativeResource erz;
+
+		public unsafe ObjectAccessor(aji* source)
+		{
+			this.erz = new NativeResource(source);
+		}
+
+		public override long r()
+		{
+			return this.GetLength();
+		}
+
+		public override bool s()
+		{
+			return this.IsFlagSet();
+		}
+
+		/// <summary>
+		/// Copies at most what is left after position.
+		/// </summary>
+		public override unsafe int q(byte[] buffer, int offset, long position, int count)
+		{
+			int num = (int)Math.Max(0L, Math.Min((long)count, this.GetLength() - position));
+			if (num > 0)
+			{
+				Marshal.Copy((IntPtr)(*(byte**)this.erz.GetNativePointer() + position), buffer, offset, num);
+			}
+			return num;
+		}
+
 		public virtual unsafe long GetLength()
 		{
 			NativeResource resource = this.erz;
@@ -95,6 +174,15 @@ public partial class NativeStream : Stream
 		}
 	}
 
+	public override bool CanSeek
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			return true;
+		}
+	}
+
 	public override bool CanWrite
 	{
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -138,6 +226,23 @@ public partial class NativeStream : Stream
 		return num;
 	}
 
+	public override long Seek(long offset, SeekOrigin origin)
+	{
+		switch (origin)
+		{
+			case SeekOrigin.Begin:
+				this.epu = offset;
+				break;
+			case SeekOrigin.Current:
+				this.epu += offset;
+				break;
+			case SeekOrigin.End:
+				this.epu = this.ept.r() + offset;
+				break;
+		}
+		return this.epu;
+	}
+
 	public override void SetLength(long value)
 	{
 		throw new NotSupportedException();
@@ -171,6 +276,9 @@ public partial class NativeStream : Stream
 		this.ept = new NativeStream.ObjectAccessor(source);
 		this.epu = 0L;
 	}
+
+	private NativeStream.Accessor ept;
+	private long epu;
 
 	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{

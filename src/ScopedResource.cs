@@ -19,6 +19,22 @@ public sealed partial class ScopedResource : System.IDisposable
     return !ScopedResource.b(left, right);
   }
 
+  /// <summary>
+  /// True for the same reference, false when only one is null. Otherwise the kinds and IsNull must
+  /// match, and unless both are null values, so must their data.
+  /// </summary>
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static bool b(ScopedResource left, ScopedResource right)
+  {
+    if ((object) left == (object) right)
+      return true;
+    if ((object) left == null || (object) right == null)
+      return false;
+    if (left.kind != right.kind || left.isNull != right.isNull)
+      return false;
+    return left.isNull || object.Equals((object) left.data, (object) right.data);
+  }
+
   public bool IsNull
   {
     [return: MarshalAs(UnmanagedType.U1)] get

@@ -8,6 +8,11 @@ internal class NativeResource : System.IDisposable
 {
 	private unsafe aji* nativeObject;
 
+	internal unsafe NativeResource(aji* nativeObject)
+	{
+		this.nativeObject = nativeObject;
+	}
+
 	private unsafe void ReleaseNative()
 	{
 		aji* ptr = this.nativeObject;
