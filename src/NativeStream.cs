@@ -158,6 +158,7 @@ public partial class NativeStream : Stream
 
 	private void ReleaseManaged()
 	{
+		((IDisposable)this.ept).Dispose();
 		this.ReleaseUnmanaged();
 	}
 

@@ -144,4 +144,27 @@ public sealed class LogEngineTests
     reader.Dispose();
     Assert.NotNull(LogEngine.CreateWriter(new a95()));
   }
+
+  [Fact]
+  public unsafe void StreamReadsItsNativeDataAndDisposesTwice()
+  {
+    byte* data = (byte*) System.Runtime.InteropServices.NativeMemory.Alloc((System.UIntPtr) 3);
+    data[0] = 7;
+    data[1] = 8;
+    data[2] = 9;
+    bke* value = (bke*) System.Runtime.InteropServices.NativeMemory.AllocZeroed((System.UIntPtr) sizeof(bke));
+    *(byte**) value = data;
+    *(long*) ((byte*) value + 168) = 3L;
+    aji* source = (aji*) System.Runtime.InteropServices.NativeMemory.Alloc((System.UIntPtr) sizeof(aji));
+    *(bke**) source = value;
+
+    NativeStream stream = new NativeStream(source);
+    byte[] buffer = new byte[5];
+    Assert.Equal(3, stream.Read(buffer, 1, 4));
+    Assert.Equal(new byte[] { 0, 7, 8, 9, 0 }, buffer);
+    Assert.Equal(3L, stream.Position);
+    stream.Dispose();
+    stream.Dispose();
+    System.Runtime.InteropServices.NativeMemory.Free((void*) data);
+  }
 }

@@ -2,7 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Both native calls run only when nativeObject is non-null. The pointer is not cleared afterwards.
+/// Both native calls run only when nativeObject is non-null. The pointer is cleared afterwards,
+/// so a second release does nothing.
 /// </summary>
 internal class NativeResource : System.IDisposable
 {
@@ -21,6 +22,7 @@ internal class NativeResource : System.IDisposable
 			global::Module1.b(ptr);
 			global::Module1.fqd((void*)ptr);
 		}
+		this.nativeObject = null;
 	}
 
 	/// <summary>
@@ -50,6 +52,7 @@ internal class NativeResource : System.IDisposable
 				global::Module1.b(ptr);
 				global::Module1.fqd((void*)ptr);
 			}
+			this.nativeObject = null;
 		}
 		else
 		{
