@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// All state is static and shared across the process. Changes to it go through an aft scope built
+/// All state is static and shared across the process. Changes to it go through a LockScope built
 /// on syncRoot.
 /// </summary>
 public sealed class EngineHost
@@ -12,10 +12,10 @@ public sealed class EngineHost
   /// </summary>
   public static void Initialize(EngineHost.ConnectionSettings connectionSettings)
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft(EngineHost.syncRoot);
+      scope = new LockScope(EngineHost.syncRoot);
       if (EngineHost.initialized)
         throw new a5m("SelsaRen Log engine is already initialized for this process.");
       EngineHost.settings = connectionSettings;
@@ -32,10 +32,10 @@ public sealed class EngineHost
   /// </summary>
   public static void SetErrorMessage(string message)
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft(EngineHost.syncRoot);
+      scope = new LockScope(EngineHost.syncRoot);
       EngineHost.errorMessage = message;
     }
     finally
@@ -61,10 +61,10 @@ public sealed class EngineHost
   {
     add
     {
-      aft scope = (aft) null;
+      LockScope scope = null;
       try
       {
-        scope = new aft(EngineHost.syncRoot);
+        scope = new LockScope(EngineHost.syncRoot);
         if (EngineHost.initialized)
           throw new a5m("SelsaRen Log engine is already initialized for this process.");
         EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Combine((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
@@ -77,10 +77,10 @@ public sealed class EngineHost
     }
     remove
     {
-      aft scope = (aft) null;
+      LockScope scope = null;
       try
       {
-        scope = new aft(EngineHost.syncRoot);
+        scope = new LockScope(EngineHost.syncRoot);
         EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Remove((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
       }
       finally
@@ -97,10 +97,10 @@ public sealed class EngineHost
   [System.Runtime.CompilerServices.SpecialName]
   public static void OnMessage(ViewMode mode, string message)
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft(EngineHost.syncRoot);
+      scope = new LockScope(EngineHost.syncRoot);
       if (EngineHost.messageHandler != null)
         EngineHost.messageHandler(mode, message);
     }
@@ -126,10 +126,10 @@ public sealed class EngineHost
   /// </summary>
   internal static void MarkInitialized()
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft(EngineHost.syncRoot);
+      scope = new LockScope(EngineHost.syncRoot);
       if (EngineHost.initialized)
         throw new a5m("SelsaRen Log engine is already initialized for this process.");
       EngineHost.initialized = true;

@@ -1,9 +1,9 @@
 /// <summary>
 /// A lock scope: the constructor enters System.Threading.Monitor on the object, Dispose exits it.
 /// </summary>
-internal sealed class aft : System.IDisposable
+internal sealed class LockScope : System.IDisposable
 {
-  internal aft(object syncRoot)
+  internal LockScope(object syncRoot)
   {
     this.syncRoot = syncRoot;
     System.Threading.Monitor.Enter(this.syncRoot);

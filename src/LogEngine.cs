@@ -72,10 +72,10 @@ public sealed partial class LogEngine : System.IDisposable
   /// </summary>
   private static void e()
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft(LogEngine.syncRoot);
+      scope = new LockScope(LogEngine.syncRoot);
       EngineHost.EnsureNotInitialized();
       LogEngine.InitializeEngine();
       EngineHost.MarkInitialized();

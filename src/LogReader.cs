@@ -109,15 +109,15 @@ public sealed partial class LogReader : System.IDisposable
   }
 
   /// <summary>
-  /// The aft scope is disposed in finally even if Remove throws. Removing a key that is absent
+  /// The LockScope is disposed in finally even if Remove throws. Removing a key that is absent
   /// returns false and does not throw.
   /// </summary>
   internal void RemoveCacheEntry(baj entry)
   {
-    aft scope = (aft) null;
+    LockScope scope = null;
     try
     {
-      scope = new aft((object) this);
+      scope = new LockScope(this);
       this.cache.Remove(entry);
     }
     finally
