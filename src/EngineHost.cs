@@ -143,9 +143,9 @@ public sealed class EngineHost
 
   /// <summary>
   /// Returns early before allocating a string when there is no handler. The cast to ViewMode
-  /// requires bga values to match ViewMode values.
+  /// requires NativeMessageLevel values to match ViewMode values.
   /// </summary>
-  internal static unsafe void OnMessageRaw(bga mode, char* message)
+  internal static unsafe void OnMessageRaw(NativeMessageLevel mode, char* message)
   {
     if (EngineHost.messageHandler == null)
       return;

@@ -29,7 +29,7 @@ public sealed class a5m : System.Exception
 /// The native side's message levels. The values match ViewMode, so EngineHost.OnMessageRaw can cast
 /// one to the other.
 /// </summary>
-internal enum bga
+internal enum NativeMessageLevel
 {
   Second = 2,
   First = 1,

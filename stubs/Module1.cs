@@ -222,6 +222,6 @@ internal static unsafe class Module1
   private static void report(string message)
   {
     fixed (char* text = message)
-      EngineHost.OnMessageRaw(bga.Third, text);
+      EngineHost.OnMessageRaw(NativeMessageLevel.Third, text);
   }
 }
