@@ -70,7 +70,7 @@ public sealed partial class LogEngine : System.IDisposable
   /// <summary>
   /// Starts the engine once per process. From then on EngineHost.Initialize and Message += throw a5m.
   /// </summary>
-  private static void e()
+  private static void StartEngine()
   {
     LockScope scope = null;
     try
@@ -88,15 +88,15 @@ public sealed partial class LogEngine : System.IDisposable
   }
 
   /// <summary>
-  /// syncRoot and defaultLogger are created before e() runs, so e can use them. If this constructor
-  /// throws, the type cannot be used again in this app domain.
+  /// syncRoot and defaultLogger are created before StartEngine() runs, so it can use them. If this
+  /// constructor throws, the type cannot be used again in this app domain.
   /// </summary>
   static LogEngine()
   {
     LogEngine.syncRoot = new object();
     LogEngine.valueWriter = (IValueWriter) null;
     LogEngine.defaultLogger = new LogEngine.Logger();
-    LogEngine.e();
+    LogEngine.StartEngine();
   }
 
   /// <summary>
@@ -139,9 +139,9 @@ public sealed partial class LogEngine : System.IDisposable
     }
 
     /// <summary>
-    /// First and Second are dropped. Third through Sixth go to e, b, f and a. Any other value
-    /// writes a notice and then the message, both through f. For example, (ViewMode)99 writes
-    /// "Unknown log level 99, assuming error".
+    /// First and Second are dropped. Third through Sixth go to WriteInformation, WriteWarning,
+    /// WriteError and WriteFatal. Any other value writes a notice and then the message, both through
+    /// WriteError. For example, (ViewMode)99 writes "Unknown log level 99, assuming error".
     /// </summary>
     public void Write(ViewMode mode, string format, params object[] args)
     {
@@ -152,21 +152,20 @@ public sealed partial class LogEngine : System.IDisposable
         case ViewMode.Second:
           break;
         case ViewMode.Third:
-          this.e(format, args);
+          this.WriteInformation(format, args);
           break;
         case ViewMode.Fourth:
-          this.b(format, args);
+          this.WriteWarning(format, args);
           break;
         case ViewMode.Fifth:
-          this.f(format, args);
+          this.WriteError(format, args);
           break;
         case ViewMode.Sixth:
-          this.a(format, args);
+          this.WriteFatal(format, args);
           break;
         default:
-          object[] parameters = new object[0];
-          this.f(string.Format("Unknown log level {0}, assuming error", (object) mode), parameters);
-          this.f(format, args);
+          this.WriteError(string.Format("Unknown log level {0}, assuming error", mode), new object[0]);
+          this.WriteError(format, args);
           break;
       }
     }
@@ -175,22 +174,22 @@ public sealed partial class LogEngine : System.IDisposable
     {
     }
 
-    private void e(string format, object[] args)
+    private void WriteInformation(string format, object[] args)
     {
       EngineHost.OnMessage(ViewMode.Third, string.Format(format, args));
     }
 
-    private void b(string format, object[] args)
+    private void WriteWarning(string format, object[] args)
     {
       EngineHost.OnMessage(ViewMode.Fourth, string.Format(format, args));
     }
 
-    private void f(string format, object[] args)
+    private void WriteError(string format, object[] args)
     {
       EngineHost.OnMessage(ViewMode.Fifth, string.Format(format, args));
     }
 
-    private void a(string format, object[] args)
+    private void WriteFatal(string format, object[] args)
     {
       EngineHost.OnMessage(ViewMode.Sixth, string.Format(format, args));
     }
