@@ -3,61 +3,61 @@ using System.Runtime.InteropServices;
 public sealed partial class LogInstaller : System.IDisposable
 {
   /// <summary>
-  /// Runs the same steps, in the same order, as InstallComponents: e, c, i.
+  /// Runs the same steps, in the same order, as InstallComponents.
   /// </summary>
   [System.Obsolete("SelsaRen.Log.InstallComponents() has been deprecated. Use InstallComponentsWithDefaultServerLogon() or InstallComponentsWithServerLogon() instead.")]
   public void InstallComponentsLegacy()
   {
-    this.e();
-    this.c();
-    this.i();
+    this.CopyComponents();
+    this.RegisterComponents();
+    this.InstallOnDefaultServer();
   }
 
   /// <summary>
-  /// Runs the same steps, in the same order, as UninstallComponents: f, b, d.
+  /// Runs the same steps, in the same order, as UninstallComponents.
   /// </summary>
   [System.Obsolete("SelsaRen.Log.UninstallComponents() has been deprecated. Use UninstallComponentsWithDefaultServerLogon() or UninstallComponentsWithServerLogon() instead.")]
   public void UninstallComponentsLegacy()
   {
-    this.f();
-    this.b();
-    this.d();
+    this.UninstallFromDefaultServer();
+    this.UnregisterComponents();
+    this.RemoveComponents();
   }
 
   public void InstallComponents()
   {
-    this.e();
-    this.c();
-    this.i();
+    this.CopyComponents();
+    this.RegisterComponents();
+    this.InstallOnDefaultServer();
   }
 
   public void UninstallComponents()
   {
-    this.f();
-    this.b();
-    this.d();
+    this.UninstallFromDefaultServer();
+    this.UnregisterComponents();
+    this.RemoveComponents();
   }
 
   /// <summary>
-  /// Same as InstallComponents, except that the last step, i, is replaced by c(server, login,
-  /// password).
+  /// Same as InstallComponents, except that the last step, InstallOnDefaultServer, is replaced by
+  /// InstallOnServer(server, login, password).
   /// </summary>
   public void InstallWithLogon(string server, string login, string password)
   {
-    this.e();
-    this.c();
-    this.c(server, login, password);
+    this.CopyComponents();
+    this.RegisterComponents();
+    this.InstallOnServer(server, login, password);
   }
 
   /// <summary>
-  /// Same as UninstallComponents, except that the first step, f, is replaced by a(server, login,
-  /// password).
+  /// Same as UninstallComponents, except that the first step, UninstallFromDefaultServer, is replaced
+  /// by UninstallFromServer(server, login, password).
   /// </summary>
   public void UninstallWithLogon(string server, string login, string password)
   {
-    this.a(server, login, password);
-    this.b();
-    this.d();
+    this.UninstallFromServer(server, login, password);
+    this.UnregisterComponents();
+    this.RemoveComponents();
   }
 
   internal LogInstaller(a95 context)
@@ -68,30 +68,30 @@ public sealed partial class LogInstaller : System.IDisposable
   }
 
   /// <summary>
-  /// Copies the components to this machine. d() removes them.
+  /// Copies the components to this machine. RemoveComponents() removes them.
   /// </summary>
-  private void e()
+  private void CopyComponents()
   {
     foreach (string name in this.componentNames)
       Module1.CopyComponent(name);
   }
 
-  private void d()
+  private void RemoveComponents()
   {
     foreach (string name in this.componentNames)
       Module1.RemoveComponent(name);
   }
 
   /// <summary>
-  /// Registers the components on this machine. b() unregisters them.
+  /// Registers the components on this machine. UnregisterComponents() unregisters them.
   /// </summary>
-  private void c()
+  private void RegisterComponents()
   {
     foreach (string name in this.componentNames)
       Module1.RegisterComponent(name);
   }
 
-  private void b()
+  private void UnregisterComponents()
   {
     foreach (string name in this.componentNames)
       Module1.UnregisterComponent(name);
@@ -99,32 +99,31 @@ public sealed partial class LogInstaller : System.IDisposable
 
   /// <summary>
   /// Installs the components on the server under the given logon. A null login stands for the
-  /// default server logon. a(server, login, password) uninstalls them.
+  /// default server logon. UninstallFromServer uninstalls them.
   /// </summary>
-  private void c(string server, string login, string password)
+  private void InstallOnServer(string server, string login, string password)
   {
     foreach (string name in this.componentNames)
       Module1.InstallComponent(name, server, login, password);
   }
 
-  private void a(string server, string login, string password)
+  private void UninstallFromServer(string server, string login, string password)
   {
     foreach (string name in this.componentNames)
       Module1.UninstallComponent(name, server, login, password);
   }
 
   /// <summary>
-  /// i() installs and f() uninstalls on the server of the host's settings under the default server
-  /// logon.
+  /// Install and uninstall on the server of the host's settings under the default server logon.
   /// </summary>
-  private void i()
+  private void InstallOnDefaultServer()
   {
-    this.c(LogInstaller.GetDefaultServer(), (string) null, (string) null);
+    this.InstallOnServer(LogInstaller.GetDefaultServer(), null, null);
   }
 
-  private void f()
+  private void UninstallFromDefaultServer()
   {
-    this.a(LogInstaller.GetDefaultServer(), (string) null, (string) null);
+    this.UninstallFromServer(LogInstaller.GetDefaultServer(), null, null);
   }
 
   /// <summary>
