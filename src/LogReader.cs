@@ -6,20 +6,20 @@ public sealed partial class LogReader : System.IDisposable
   internal LogReader(a95 context)
   {
     this.context = context;
-    this.cache = new System.Collections.Generic.Dictionary<baj, System.WeakReference>();
+    this.cache = new System.Collections.Generic.Dictionary<CacheKey, System.WeakReference>();
   }
 
-  private void c()
+  private void ClearCache()
   {
     this.cache.Clear();
   }
 
   /// <summary>
-  /// Release, Dispose and the non-disposing path all end in c().
+  /// Release, Dispose and the non-disposing path all end in ClearCache().
   /// </summary>
   private void Release()
   {
-    this.c();
+    this.ClearCache();
   }
 
   public event LogReader.RowBatchHandler RowBatchRead
@@ -112,7 +112,7 @@ public sealed partial class LogReader : System.IDisposable
   /// The LockScope is disposed in finally even if Remove throws. Removing a key that is absent
   /// returns false and does not throw.
   /// </summary>
-  internal void RemoveCacheEntry(baj entry)
+  internal void RemoveCacheEntry(CacheKey entry)
   {
     LockScope scope = null;
     try
@@ -128,17 +128,17 @@ public sealed partial class LogReader : System.IDisposable
   }
 
   /// <summary>
-  /// Both branches call c(), so Dispose and the non-disposing path run the same cleanup.
+  /// Both branches call ClearCache(), so Dispose and the non-disposing path run the same cleanup.
   /// </summary>
   protected void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     if (disposing)
     {
-      this.c();
+      this.ClearCache();
     }
     else
     {
-      this.c();
+      this.ClearCache();
     }
   }
 
@@ -161,7 +161,7 @@ public sealed partial class LogReader : System.IDisposable
   /// Values are weak references, so a cached object can be collected while its key stays in the
   /// dictionary.
   /// </summary>
-  private System.Collections.Generic.Dictionary<baj, System.WeakReference> cache;
+  private System.Collections.Generic.Dictionary<CacheKey, System.WeakReference> cache;
 
   /// <summary>
   /// Counters start at zero. StartTime starts at MinValue and EndTime at MaxValue until they are

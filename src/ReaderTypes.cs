@@ -1,7 +1,7 @@
 /// <summary>
 /// A key of the reader's cache.
 /// </summary>
-internal sealed class baj
+internal sealed class CacheKey
 {
 }
 
