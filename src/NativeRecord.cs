@@ -15,7 +15,7 @@ public sealed partial class NativeRecord : bdh
   {
     get
     {
-      return ae.c();
+      return ae.GetSessionKind();
     }
   }
 

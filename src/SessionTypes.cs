@@ -21,11 +21,11 @@ public sealed class yt
 }
 
 /// <summary>
-/// A record kind. There is one kind, the session kind, which c() returns.
+/// A record kind. There is one kind, the session kind, which GetSessionKind() returns.
 /// </summary>
 public sealed class ae
 {
-  internal static ae c()
+  internal static ae GetSessionKind()
   {
     return ae.session;
   }
