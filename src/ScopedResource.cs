@@ -14,9 +14,9 @@ public sealed partial class ScopedResource : System.IDisposable
   [return: MarshalAs(UnmanagedType.U1)]
   public static bool IsDifferent(ScopedResource left, ScopedResource right)
   {
-    // IsDifferent returns the negation of b(left, right), so any change to b's matching rule also
-    // changes this result.
-    return !ScopedResource.b(left, right);
+    // IsDifferent returns the negation of AreEqual(left, right), so any change to AreEqual's
+    // matching rule also changes this result.
+    return !ScopedResource.AreEqual(left, right);
   }
 
   /// <summary>
@@ -24,15 +24,15 @@ public sealed partial class ScopedResource : System.IDisposable
   /// match, and unless both are null values, so must their data.
   /// </summary>
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool b(ScopedResource left, ScopedResource right)
+  internal static bool AreEqual(ScopedResource left, ScopedResource right)
   {
-    if ((object) left == (object) right)
+    if (left == right)
       return true;
-    if ((object) left == null || (object) right == null)
+    if (left == null || right == null)
       return false;
     if (left.kind != right.kind || left.isNull != right.isNull)
       return false;
-    return left.isNull || object.Equals((object) left.data, (object) right.data);
+    return left.isNull || object.Equals(left.data, right.data);
   }
 
   public bool IsNull
@@ -58,10 +58,10 @@ public sealed partial class ScopedResource : System.IDisposable
 
   internal unsafe arl* GetNativeHandle()
   {
-    return this.handle.d();
+    return this.handle.GetHandle();
   }
 
-  internal xa Data
+  internal ValueData Data
   {
     get
     {
@@ -94,9 +94,9 @@ public sealed partial class ScopedResource : System.IDisposable
   /// </summary>
   [System.ThreadStatic]
   private static NativeHandleOwner threadOwner;
-  private readonly bk0 handle;
+  private readonly NativeValueHandle handle;
   private @if kind;
-  private xa data;
+  private ValueData data;
   private object tag;
   private bool isNull;
   private static string nullText = "NULL";

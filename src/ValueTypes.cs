@@ -8,18 +8,18 @@ public enum @if
 /// <summary>
 /// The data of a ScopedResource value.
 /// </summary>
-internal sealed class xa
+internal sealed class ValueData
 {
 }
 
 /// <summary>
 /// The native handle of a ScopedResource value. Dispose frees it with Module1.fqd.
 /// </summary>
-internal struct bk0
+internal struct NativeValueHandle
 {
   private unsafe arl* handle;
 
-  internal unsafe arl* d()
+  internal unsafe arl* GetHandle()
   {
     return this.handle;
   }
