@@ -5,16 +5,16 @@ using System.Runtime.InteropServices;
 public partial class NativeStream : Stream
 {
 	/// <summary>
-	/// Reads the native data behind the stream: r gives its length, q copies from a position and
-	/// s tells whether it has data.
+	/// Reads the native data behind the stream: DataLength gives its length, CopyData copies from a
+	/// position and ContainsData tells whether it has data.
 	/// </summary>
 	private abstract class Accessor
 	{
-		public abstract long r();
+		public abstract long DataLength();
 
-		public abstract int q(byte[] buffer, int offset, long position, int count);
+		public abstract int CopyData(byte[] buffer, int offset, long position, int count);
 
-		public abstract bool s();
+		public abstract bool ContainsData();
 	}
 
 	/// <summary>
@@ -22,19 +22,19 @@ public partial class NativeStream : Stream
 	/// </summary>
 	private partial class PointerAccessor : Accessor, IDisposable
 	{
-		private NativeResource erx;
+		private NativeResource resource;
 
 		public unsafe PointerAccessor(aia* source)
 		{
-			this.erx = new NativeResource((aji*)source);
+			this.resource = new NativeResource((aji*)source);
 		}
 
-		public override long r()
+		public override long DataLength()
 		{
 			return this.GetLength();
 		}
 
-		public override bool s()
+		public override bool ContainsData()
 		{
 			return this.HasData();
 		}
@@ -42,12 +42,12 @@ public partial class NativeStream : Stream
 		/// <summary>
 		/// Copies at most what is left after position.
 		/// </summary>
-		public override unsafe int q(byte[] buffer, int offset, long position, int count)
+		public override unsafe int CopyData(byte[] buffer, int offset, long position, int count)
 		{
-			int num = (int)Math.Max(0L, Math.Min((long)count, this.GetLength() - position));
+			int num = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
 			if (num > 0)
 			{
-				Marshal.Copy((IntPtr)((byte*)this.erx.GetNativePointer() + 4 + position), buffer, offset, num);
+				Marshal.Copy((IntPtr)((byte*)this.resource.GetNativePointer() + 4 + position), buffer, offset, num);
 			}
 			return num;
 		}
@@ -56,27 +56,27 @@ public partial class NativeStream : Stream
 		{
 			// The 32-bit count is widened as unsigned, so 0xFFFFFFFF gives 4294967295 rather than
 			// -1.
-			int num = (*(int*)this.erx.GetNativePointer());
+			int num = (*(int*)this.resource.GetNativePointer());
 			return (long)((uint)num);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool HasData()
 		{
-			return global::Module1.ffs(this.erx.GetNativePointer());
+			return global::Module1.ffs(this.resource.GetNativePointer());
 		}
 
-		protected virtual void Dispose3([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing)
 			{
-				((IDisposable)this.erx).Dispose();
+				this.resource.Dispose();
 			}
 		}
 
 		public void Dispose()
 		{
-			this.Dispose3(true);
+			this.Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -86,19 +86,19 @@ public partial class NativeStream : Stream
 	/// </summary>
 	private partial class ObjectAccessor : Accessor, IDisposable
 	{
-		private NativeResource erz;
+		private NativeResource resource;
 
 		public unsafe ObjectAccessor(aji* source)
 		{
-			this.erz = new NativeResource(source);
+			this.resource = new NativeResource(source);
 		}
 
-		public override long r()
+		public override long DataLength()
 		{
 			return this.GetLength();
 		}
 
-		public override bool s()
+		public override bool ContainsData()
 		{
 			return this.IsFlagSet();
 		}
@@ -106,48 +106,46 @@ public partial class NativeStream : Stream
 		/// <summary>
 		/// Copies at most what is left after position.
 		/// </summary>
-		public override unsafe int q(byte[] buffer, int offset, long position, int count)
+		public override unsafe int CopyData(byte[] buffer, int offset, long position, int count)
 		{
-			int num = (int)Math.Max(0L, Math.Min((long)count, this.GetLength() - position));
+			int num = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
 			if (num > 0)
 			{
-				Marshal.Copy((IntPtr)(*(byte**)this.erz.GetNativePointer() + position), buffer, offset, num);
+				Marshal.Copy((IntPtr)(*(byte**)this.resource.GetNativePointer() + position), buffer, offset, num);
 			}
 			return num;
 		}
 
 		public virtual unsafe long GetLength()
 		{
-			NativeResource resource = this.erz;
 			// A null native pointer reports length 0 instead of being dereferenced.
-			if (resource.GetNativePointer() == null)
+			if (this.resource.GetNativePointer() == null)
 			{
 				return 0L;
 			}
 			// The 64-bit length sits at byte offset 168 of the native object. The flag byte sits
 			// at offset 176.
-			return *(long*)((byte*)resource.GetNativePointer() + 168);
+			return *(long*)((byte*)this.resource.GetNativePointer() + 168);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool IsFlagSet()
 		{
-			NativeResource resource = this.erz;
 			// Returns false for a null pointer. Otherwise any nonzero byte counts as set.
-			return !(resource.GetNativePointer() == null) && *((byte*)resource.GetNativePointer() + 176) != 0;
+			return !(this.resource.GetNativePointer() == null) && *((byte*)this.resource.GetNativePointer() + 176) != 0;
 		}
 
-		protected virtual void Dispose4([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing)
 			{
-				((IDisposable)this.erz).Dispose();
+				this.resource.Dispose();
 			}
 		}
 
 		public void Dispose()
 		{
-			this.Dispose4(true);
+			this.Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -158,7 +156,7 @@ public partial class NativeStream : Stream
 
 	private void ReleaseManaged()
 	{
-		((IDisposable)this.ept).Dispose();
+		((IDisposable)this.accessor).Dispose();
 		this.ReleaseUnmanaged();
 	}
 
@@ -202,7 +200,7 @@ public partial class NativeStream : Stream
 	{
 		get
 		{
-			return this.ept.r();
+			return this.accessor.DataLength();
 		}
 	}
 
@@ -210,7 +208,7 @@ public partial class NativeStream : Stream
 	{
 		get
 		{
-			return this.epu;
+			return this.position;
 		}
 		set
 		{
@@ -220,10 +218,10 @@ public partial class NativeStream : Stream
 
 	public override int Read(byte[] buffer, int offset, int count)
 	{
-		// Reads from the current position epu. The position then moves by num, the count actually
+		// Reads from the current position. The position then moves by num, the count actually
 		// copied, not by the requested count.
-		int num = this.ept.q(buffer, offset, this.epu, count);
-		this.Seek((long)num, SeekOrigin.Current);
+		int num = this.accessor.CopyData(buffer, offset, this.position, count);
+		this.Seek(num, SeekOrigin.Current);
 		return num;
 	}
 
@@ -232,16 +230,16 @@ public partial class NativeStream : Stream
 		switch (origin)
 		{
 			case SeekOrigin.Begin:
-				this.epu = offset;
+				this.position = offset;
 				break;
 			case SeekOrigin.Current:
-				this.epu += offset;
+				this.position += offset;
 				break;
 			case SeekOrigin.End:
-				this.epu = this.ept.r() + offset;
+				this.position = this.accessor.DataLength() + offset;
 				break;
 		}
-		return this.epu;
+		return this.position;
 	}
 
 	public override void SetLength(long value)
@@ -259,7 +257,7 @@ public partial class NativeStream : Stream
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			return this.ept.s();
+			return this.accessor.ContainsData();
 		}
 	}
 
@@ -268,18 +266,18 @@ public partial class NativeStream : Stream
 	/// </summary>
 	internal unsafe NativeStream(aia* source)
 	{
-		this.ept = new NativeStream.PointerAccessor(source);
-		this.epu = 0L;
+		this.accessor = new NativeStream.PointerAccessor(source);
+		this.position = 0L;
 	}
 
 	internal unsafe NativeStream(aji* source)
 	{
-		this.ept = new NativeStream.ObjectAccessor(source);
-		this.epu = 0L;
+		this.accessor = new NativeStream.ObjectAccessor(source);
+		this.position = 0L;
 	}
 
-	private NativeStream.Accessor ept;
-	private long epu;
+	private NativeStream.Accessor accessor;
+	private long position;
 
 	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{

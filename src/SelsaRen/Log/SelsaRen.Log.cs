@@ -42,7 +42,7 @@ internal class NativeResource : System.IDisposable
 	/// <summary>
 	/// Both branches run the same two native calls on nativeObject when it is non-null.
 	/// </summary>
-	protected virtual unsafe void Dispose2([MarshalAs(UnmanagedType.U1)] bool disposing)
+	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		if (disposing)
 		{
@@ -62,7 +62,7 @@ internal class NativeResource : System.IDisposable
 
 	public void Dispose()
 	{
-		this.Dispose2(true);
+		this.Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 }
