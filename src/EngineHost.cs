@@ -67,7 +67,7 @@ public sealed class EngineHost
         scope = new LockScope(EngineHost.syncRoot);
         if (EngineHost.initialized)
           throw new a5m("SelsaRen Log engine is already initialized for this process.");
-        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Combine((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
+        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Combine(EngineHost.messageHandler, value);
       }
       finally
       {
@@ -81,7 +81,7 @@ public sealed class EngineHost
       try
       {
         scope = new LockScope(EngineHost.syncRoot);
-        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Remove((System.Delegate) EngineHost.messageHandler, (System.Delegate) value);
+        EngineHost.messageHandler = (EngineHost.MessageHandler) System.Delegate.Remove(EngineHost.messageHandler, value);
       }
       finally
       {
@@ -172,9 +172,9 @@ public sealed class EngineHost
 
   private static object syncRoot = new object();
   private static bool initialized = false;
-  private static EngineHost.ConnectionSettings settings = (EngineHost.ConnectionSettings) null;
-  private static string errorMessage = (string) null;
-  private static EngineHost.MessageHandler messageHandler = (EngineHost.MessageHandler) null;
+  private static EngineHost.ConnectionSettings settings = null;
+  private static string errorMessage = null;
+  private static EngineHost.MessageHandler messageHandler = null;
 
   public delegate void MessageHandler(ViewMode mode, string message);
 

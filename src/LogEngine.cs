@@ -94,7 +94,7 @@ public sealed partial class LogEngine : System.IDisposable
   static LogEngine()
   {
     LogEngine.syncRoot = new object();
-    LogEngine.valueWriter = (IValueWriter) null;
+    LogEngine.valueWriter = null;
     LogEngine.defaultLogger = new LogEngine.Logger();
     LogEngine.StartEngine();
   }
@@ -121,7 +121,7 @@ public sealed partial class LogEngine : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 
   private static object syncRoot;
@@ -218,7 +218,7 @@ public sealed partial class LogEngine : System.IDisposable
     public void Dispose()
     {
       this.DisposeCore(true);
-      System.GC.SuppressFinalize((object) this);
+      System.GC.SuppressFinalize(this);
     }
   }
 }

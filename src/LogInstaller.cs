@@ -155,7 +155,7 @@ public sealed partial class LogInstaller : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 
   private a95 context;

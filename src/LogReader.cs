@@ -28,11 +28,11 @@ public sealed partial class LogReader : System.IDisposable
     // each other's handler.
     [MethodImpl(MethodImplOptions.Synchronized)] add
     {
-      this.rowBatchRead = (LogReader.RowBatchHandler) System.Delegate.Combine((System.Delegate) this.rowBatchRead, (System.Delegate) value);
+      this.rowBatchRead = (LogReader.RowBatchHandler) System.Delegate.Combine(this.rowBatchRead, value);
     }
     [MethodImpl(MethodImplOptions.Synchronized)] remove
     {
-      this.rowBatchRead = (LogReader.RowBatchHandler) System.Delegate.Remove((System.Delegate) this.rowBatchRead, (System.Delegate) value);
+      this.rowBatchRead = (LogReader.RowBatchHandler) System.Delegate.Remove(this.rowBatchRead, value);
     }
   }
 
@@ -51,11 +51,11 @@ public sealed partial class LogReader : System.IDisposable
   {
     [MethodImpl(MethodImplOptions.Synchronized)] add
     {
-      this.rangeProcessed = (LogReader.RangeHandler) System.Delegate.Combine((System.Delegate) this.rangeProcessed, (System.Delegate) value);
+      this.rangeProcessed = (LogReader.RangeHandler) System.Delegate.Combine(this.rangeProcessed, value);
     }
     [MethodImpl(MethodImplOptions.Synchronized)] remove
     {
-      this.rangeProcessed = (LogReader.RangeHandler) System.Delegate.Remove((System.Delegate) this.rangeProcessed, (System.Delegate) value);
+      this.rangeProcessed = (LogReader.RangeHandler) System.Delegate.Remove(this.rangeProcessed, value);
     }
   }
 
@@ -72,11 +72,11 @@ public sealed partial class LogReader : System.IDisposable
   {
     [MethodImpl(MethodImplOptions.Synchronized)] add
     {
-      this.rowFilter = (LogReader.RowFilterHandler) System.Delegate.Combine((System.Delegate) this.rowFilter, (System.Delegate) value);
+      this.rowFilter = (LogReader.RowFilterHandler) System.Delegate.Combine(this.rowFilter, value);
     }
     [MethodImpl(MethodImplOptions.Synchronized)] remove
     {
-      this.rowFilter = (LogReader.RowFilterHandler) System.Delegate.Remove((System.Delegate) this.rowFilter, (System.Delegate) value);
+      this.rowFilter = (LogReader.RowFilterHandler) System.Delegate.Remove(this.rowFilter, value);
     }
   }
 
@@ -145,7 +145,7 @@ public sealed partial class LogReader : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 
   private LogReader.RowBatchHandler rowBatchRead;

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 internal class NativeAccessor : System.IDisposable
@@ -12,7 +11,7 @@ internal class NativeAccessor : System.IDisposable
   private unsafe void ReleaseUnmanaged()
   {
     aia* pointer = this.accessor;
-    if (pointer == (aia*) null)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -21,7 +20,7 @@ internal class NativeAccessor : System.IDisposable
   private unsafe void Release()
   {
     aia* pointer = this.accessor;
-    if ((IntPtr) pointer == IntPtr.Zero)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -50,7 +49,7 @@ internal class NativeAccessor : System.IDisposable
     if (disposing)
     {
       aia* pointer = this.accessor;
-      if ((IntPtr) pointer == IntPtr.Zero)
+      if (pointer == null)
         return;
       Module1.a(pointer);
       Module1.fqd((void*) pointer);
@@ -64,6 +63,6 @@ internal class NativeAccessor : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 }

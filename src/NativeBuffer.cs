@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 internal class NativeBuffer : System.IDisposable
@@ -12,7 +11,7 @@ internal class NativeBuffer : System.IDisposable
   private unsafe void ReleaseUnmanaged()
   {
     a0b* pointer = this.buffer;
-    if (pointer == (a0b*) null)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -21,7 +20,7 @@ internal class NativeBuffer : System.IDisposable
   private unsafe void Release()
   {
     a0b* pointer = this.buffer;
-    if ((IntPtr) pointer == IntPtr.Zero)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -36,7 +35,7 @@ internal class NativeBuffer : System.IDisposable
     if (disposing)
     {
       a0b* pointer = this.buffer;
-      if ((IntPtr) pointer == IntPtr.Zero)
+      if (pointer == null)
         return;
       Module1.a(pointer);
       Module1.fqd((void*) pointer);
@@ -50,6 +49,6 @@ internal class NativeBuffer : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 internal class NativeCursor : System.IDisposable
@@ -8,7 +7,7 @@ internal class NativeCursor : System.IDisposable
   private unsafe void ReleaseUnmanaged()
   {
     zr* pointer = this.cursor;
-    if (pointer == (zr*) null)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -17,7 +16,7 @@ internal class NativeCursor : System.IDisposable
   private unsafe void Release()
   {
     zr* pointer = this.cursor;
-    if ((IntPtr) pointer == IntPtr.Zero)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -28,7 +27,7 @@ internal class NativeCursor : System.IDisposable
     if (disposing)
     {
       zr* pointer = this.cursor;
-      if ((IntPtr) pointer == IntPtr.Zero)
+      if (pointer == null)
         return;
       Module1.a(pointer);
       Module1.fqd((void*) pointer);
@@ -42,6 +41,6 @@ internal class NativeCursor : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 public sealed class NativeHandle : System.IDisposable
@@ -12,23 +11,23 @@ public sealed class NativeHandle : System.IDisposable
   private unsafe void ReleaseUnmanaged()
   {
     a36* pointer = this.handle;
-    if (pointer != (a36*) null)
+    if (pointer != null)
     {
       Module1.b(pointer);
       Module1.fqd((void*) pointer);
     }
-    this.handle = (a36*) null;
+    this.handle = null;
   }
 
   private unsafe void Release()
   {
     a36* pointer = this.handle;
-    if ((IntPtr) pointer != IntPtr.Zero)
+    if (pointer != null)
     {
       Module1.b(pointer);
       Module1.fqd((void*) pointer);
     }
-    this.handle = (a36*) null;
+    this.handle = null;
   }
 
   private unsafe a36* GetPointer()
@@ -44,12 +43,12 @@ public sealed class NativeHandle : System.IDisposable
     if (disposing)
     {
       a36* pointer = this.handle;
-      if ((IntPtr) pointer != IntPtr.Zero)
+      if (pointer != null)
       {
         Module1.b(pointer);
         Module1.fqd((void*) pointer);
       }
-      this.handle = (a36*) null;
+      this.handle = null;
     }
     else
     {
@@ -60,6 +59,6 @@ public sealed class NativeHandle : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 }

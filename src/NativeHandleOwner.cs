@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 internal class NativeHandleOwner : System.IDisposable
@@ -13,7 +12,7 @@ internal class NativeHandleOwner : System.IDisposable
     if (disposing)
     {
       bgy* pointer = this.handle;
-      if ((IntPtr) pointer != IntPtr.Zero)
+      if (pointer != null)
       {
         Module1.a(pointer);
         Module1.fqd((void*) pointer);
@@ -28,7 +27,7 @@ internal class NativeHandleOwner : System.IDisposable
   public void Dispose()
   {
     this.DisposeCore(true);
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 
   /// <summary>
@@ -37,7 +36,7 @@ internal class NativeHandleOwner : System.IDisposable
   private unsafe void ReleaseUnmanaged()
   {
     bgy* pointer = this.handle;
-    if (pointer == (bgy*) null)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);
@@ -46,7 +45,7 @@ internal class NativeHandleOwner : System.IDisposable
   private unsafe void Release()
   {
     bgy* pointer = this.handle;
-    if ((IntPtr) pointer == IntPtr.Zero)
+    if (pointer == null)
       return;
     Module1.a(pointer);
     Module1.fqd((void*) pointer);

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 public sealed partial class NativeRecord : bdh
@@ -99,22 +98,22 @@ public sealed partial class NativeRecord : bdh
   private unsafe void ReleaseUnmanaged()
   {
     afe* pointer = this.record;
-    if (pointer != (afe*) null)
+    if (pointer != null)
     {
       Module1.b(pointer);
       Module1.fqd((void*) pointer);
     }
-    this.record = (afe*) null;
+    this.record = null;
   }
 
   private unsafe void Release()
   {
     afe* pointer = this.record;
-    if ((IntPtr) pointer != IntPtr.Zero)
+    if (pointer != null)
     {
       Module1.b(pointer);
       Module1.fqd((void*) pointer);
     }
-    this.record = (afe*) null;
+    this.record = null;
   }
 }

@@ -85,7 +85,7 @@ public sealed partial class ScopedResource : System.IDisposable
     this.DisposeCore(true);
     // SuppressFinalize comes after the disposing call, so the runtime skips finalization for an
     // object that is already released.
-    System.GC.SuppressFinalize((object) this);
+    System.GC.SuppressFinalize(this);
   }
 
   /// <summary>
