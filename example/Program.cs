@@ -14,7 +14,7 @@ public static class Program
     EngineHost.Message += new EngineHost.MessageHandler(Program.Print);
 
     System.Console.WriteLine("Version " + LogEngine.Version);
-    LogEngine.DefaultLogger.Write(ViewMode.Third, "Engine started for server {0}", (object) settings.Server);
+    LogEngine.DefaultLogger.Write(ViewMode.Third, "Engine started for server {0}", settings.Server);
 
     yt[] columns = new yt[args.Length - 1];
     for (int index = 1; index < args.Length; index++)

@@ -67,90 +67,90 @@ internal static unsafe class Module1
   /// Destroys a value in place: frees the block that its first pointer-sized field owns and clears
   /// that field. The overloads below all do this.
   /// </summary>
-  private static void destroy(void* value)
+  private static void Destroy(void* value)
   {
     NativeMemory.Free(*(void**) value);
-    *(void**) value = (void*) null;
+    *(void**) value = null;
   }
 
   internal static void a(aia* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(a0b* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(zr* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(bgy* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(bc* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(eu* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(as7* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(bp1* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(NativePageRef* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void a(NativeSlotRef* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void b(a36* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void b(aji* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void b(NativeCellRef* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void b(NativeTokenRef* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void fix(ayk* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   internal static void fli(alc* value)
   {
-    Module1.destroy((void*) value);
+    Module1.Destroy(value);
   }
 
   /// <summary>
@@ -159,7 +159,7 @@ internal static unsafe class Module1
   internal static void a(NativeRefCounted* target, NativeRefCounted* source)
   {
     int* block = *(int**) source;
-    if (block != (int*) null)
+    if (block != null)
       *block = *block + 1;
     *(int**) target = block;
   }
@@ -170,33 +170,33 @@ internal static unsafe class Module1
   internal static void a(NativeRefCounted* value)
   {
     int* block = *(int**) value;
-    if (block != (int*) null)
+    if (block != null)
     {
       *block = *block - 1;
       if (*block == 0)
-        NativeMemory.Free((void*) block);
+        NativeMemory.Free(block);
     }
-    *(int**) value = (int*) null;
+    *(int**) value = null;
   }
 
   internal static void CopyComponent(string component)
   {
-    Module1.report("Copied " + component);
+    Module1.Report("Copied " + component);
   }
 
   internal static void RemoveComponent(string component)
   {
-    Module1.report("Removed " + component);
+    Module1.Report("Removed " + component);
   }
 
   internal static void RegisterComponent(string component)
   {
-    Module1.report("Registered " + component);
+    Module1.Report("Registered " + component);
   }
 
   internal static void UnregisterComponent(string component)
   {
-    Module1.report("Unregistered " + component);
+    Module1.Report("Unregistered " + component);
   }
 
   /// <summary>
@@ -204,22 +204,22 @@ internal static unsafe class Module1
   /// </summary>
   internal static void InstallComponent(string component, string server, string login, string password)
   {
-    Module1.report("Installed " + component + " on " + server + " as " + Module1.logonName(login));
+    Module1.Report("Installed " + component + " on " + server + " as " + Module1.LogonName(login));
   }
 
   internal static void UninstallComponent(string component, string server, string login, string password)
   {
-    Module1.report("Uninstalled " + component + " from " + server + " as " + Module1.logonName(login));
+    Module1.Report("Uninstalled " + component + " from " + server + " as " + Module1.LogonName(login));
   }
 
-  private static string logonName(string login)
+  private static string LogonName(string login)
   {
     if (login == null)
       return "the default server logon";
     return login;
   }
 
-  private static void report(string message)
+  private static void Report(string message)
   {
     fixed (char* text = message)
       EngineHost.OnMessageRaw(NativeMessageLevel.Third, text);

@@ -165,6 +165,6 @@ public sealed class LogEngineTests
     Assert.Equal(3L, stream.Position);
     stream.Dispose();
     stream.Dispose();
-    System.Runtime.InteropServices.NativeMemory.Free((void*) data);
+    System.Runtime.InteropServices.NativeMemory.Free(data);
   }
 }
