@@ -63,7 +63,7 @@ public partial class NativeStream : Stream
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool HasData()
 		{
-			return global::Module1.ffs(this.resource.GetNativePointer());
+			return Module1.ffs(this.resource.GetNativePointer());
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

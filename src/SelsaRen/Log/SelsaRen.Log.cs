@@ -19,8 +19,8 @@ internal class NativeResource : System.IDisposable
 		aji* ptr = this.nativeObject;
 		if (ptr != null)
 		{
-			global::Module1.b(ptr);
-			global::Module1.fqd((void*)ptr);
+			Module1.b(ptr);
+			Module1.fqd((void*)ptr);
 		}
 		this.nativeObject = null;
 	}
@@ -49,8 +49,8 @@ internal class NativeResource : System.IDisposable
 			aji* ptr = this.nativeObject;
 			if (ptr != null)
 			{
-				global::Module1.b(ptr);
-				global::Module1.fqd((void*)ptr);
+				Module1.b(ptr);
+				Module1.fqd((void*)ptr);
 			}
 			this.nativeObject = null;
 		}
@@ -75,7 +75,7 @@ internal struct NativeBlock
 {
 	public unsafe static void Destroy(NativeBlock* block)
 	{
-		global::Module1.a((global::as7*)block);
+		Module1.a((as7*)block);
 	}
 }
 
@@ -84,12 +84,12 @@ internal struct NativeRefCounted
 {
 	public unsafe static void Copy(NativeRefCounted* target, NativeRefCounted* source)
 	{
-		global::Module1.a(target, source);
+		Module1.a(target, source);
 	}
 
 	public unsafe static void Destroy(NativeRefCounted* value)
 	{
-		global::Module1.a(value);
+		Module1.a(value);
 	}
 }
 
@@ -105,7 +105,7 @@ internal struct NativeWrapper
 {
 	public unsafe static void Destroy(NativeWrapper* wrapper)
 	{
-		global::Module1.a((global::bp1*)wrapper);
+		Module1.a((bp1*)wrapper);
 	}
 }
 
