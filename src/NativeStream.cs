@@ -44,20 +44,20 @@ public partial class NativeStream : Stream
 		/// </summary>
 		public override unsafe int CopyData(byte[] buffer, int offset, long position, int count)
 		{
-			int num = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
-			if (num > 0)
+			int copied = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
+			if (copied > 0)
 			{
-				Marshal.Copy((IntPtr)((byte*)this.resource.GetNativePointer() + 4 + position), buffer, offset, num);
+				Marshal.Copy((IntPtr)((byte*)this.resource.GetNativePointer() + 4 + position), buffer, offset, copied);
 			}
-			return num;
+			return copied;
 		}
 
 		public virtual unsafe long GetLength()
 		{
 			// The 32-bit count is widened as unsigned, so 0xFFFFFFFF gives 4294967295 rather than
 			// -1.
-			int num = (*(int*)this.resource.GetNativePointer());
-			return (long)((uint)num);
+			int count = (*(int*)this.resource.GetNativePointer());
+			return (long)((uint)count);
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -108,12 +108,12 @@ public partial class NativeStream : Stream
 		/// </summary>
 		public override unsafe int CopyData(byte[] buffer, int offset, long position, int count)
 		{
-			int num = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
-			if (num > 0)
+			int copied = (int)Math.Max(0L, Math.Min(count, this.GetLength() - position));
+			if (copied > 0)
 			{
-				Marshal.Copy((IntPtr)(*(byte**)this.resource.GetNativePointer() + position), buffer, offset, num);
+				Marshal.Copy((IntPtr)(*(byte**)this.resource.GetNativePointer() + position), buffer, offset, copied);
 			}
-			return num;
+			return copied;
 		}
 
 		public virtual unsafe long GetLength()
@@ -218,11 +218,11 @@ public partial class NativeStream : Stream
 
 	public override int Read(byte[] buffer, int offset, int count)
 	{
-		// Reads from the current position. The position then moves by num, the count actually
-		// copied, not by the requested count.
-		int num = this.accessor.CopyData(buffer, offset, this.position, count);
-		this.Seek(num, SeekOrigin.Current);
-		return num;
+		// Reads from the current position. The position then moves by the count actually copied,
+		// not by the requested count.
+		int copied = this.accessor.CopyData(buffer, offset, this.position, count);
+		this.Seek(copied, SeekOrigin.Current);
+		return copied;
 	}
 
 	public override long Seek(long offset, SeekOrigin origin)
